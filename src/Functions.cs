@@ -139,11 +139,14 @@ namespace BL.Solo.Constraints
                 if (cfg)
                 {
                     int dv = 0;
-                    // dv is always 1 here because FIPS is assigned unconditionally. If the value
-                    // did not actually change, no echo may follow and the pending count stays at
-                    // 1.
-                    fipsField.Value = SoloCons.GeoDic.GetFIPS(stateField.AbsIndex, countyField.AbsIndex);
-                    dv++;
+                    // FIPS is counted only when it really changes, since only then does an echo
+                    // follow.
+                    string strFips = SoloCons.GeoDic.GetFIPS(stateField.AbsIndex, countyField.AbsIndex);
+                    if (fipsField.Value != strFips)
+                    {
+                        fipsField.Value = strFips;
+                        dv++;
+                    }
                     stateField.Tag = dv;
                 }
             }
@@ -1493,10 +1496,10 @@ namespace BL.Solo.Constraints
                 iCnt++;
             }
 
-            // The last inverted entry is always appended, even when the loop stopped early. Its
-            // number is listTotal - 91 + 1, so with listTotal 213 it reads "213 - ... 123". That
-            // number is one more than the count-based pattern used inside the loop would give.
-            string strLastInverted = string.Format("{0} - {1} {2}", listTotal, strInvertedDPL, listTotal - 91 + 1);
+            // The last inverted entry is always appended, even when the loop stopped early. It is
+            // numbered as the loop numbers, listTotal - 91, so with listTotal 213 it reads
+            // "213 - ... 122".
+            string strLastInverted = string.Format("{0} - {1} {2}", listTotal, strInvertedDPL, listTotal - 91);
             iCnt++;
             ret.Add(strLastInverted);
 
