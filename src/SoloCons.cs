@@ -46,8 +46,9 @@ namespace BL.Solo.Constants
 
         /// <summary>
         /// The weather-alert location code: "0", the two-digit state FIPS code and the three-digit
-        /// county FIPS code, 000 meaning the whole state. The codes are loaded from Fips.txt, one
-        /// county a line: state, state and county code, county name.
+        /// county FIPS code, 000 meaning the whole state; MARINE, the marine areas, has code 57.
+        /// The codes are loaded from Fips.txt, one county a line: state, state and county code,
+        /// county name.
         /// </summary>
         public static class GeoDic
         {
