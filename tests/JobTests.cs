@@ -1,4 +1,3 @@
-using System.Linq;
 using Motorola.CommonTool.DL;
 using Xunit;
 using static BL.Solo.Tests.Codeplug;
