@@ -2059,6 +2059,10 @@ namespace BL.Solo.Constraints
         public static bool SoloValidFreq(CPDL.INode self)
         {
             CpModel cpModel = CPServiceFactory.CpModelInfor.GetCpModel(self.Document.RadioInfor.Model, self.Document.RadioInfor.Version);
+            if (cpModel == null)
+            {
+                return false;
+            }
 
             if (self.IsSelfValidating)
             {

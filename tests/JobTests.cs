@@ -262,6 +262,8 @@ namespace BL.Solo.Tests
             frequency.Value = 180000000;
             Assert.Equal("TStandard", d.List(Freq(0) + "mode").StrValue);
             Assert.Equal(new[] { Freq(0) + "frequency" }, d.Check());
+            d.RadioInfor.Model = "SNA9";
+            Assert.Contains(Freq(1) + "frequency", d.Check());
             Assert.False(frequency.Editable);
             Assert.True(Open("SPC2").Range(Freq(0) + "frequency").Editable);
             Assert.True(Open("SLA1").List(Freq(0) + "bandwidth").Editable);
