@@ -10,7 +10,7 @@ using Motorola.CommonTool.ResourceManager;
 
 namespace BL.Solo.Constraints
 {
-    [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "The class is warppering of lots of interface")]
+    [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "The class wraps lots of interfaces")]
     public static class Functions
     {
         public static string[] SoloChoicesAllStates(CPDL.INode self)
@@ -23,10 +23,10 @@ namespace BL.Solo.Constraints
             SoloCons.GeoDic.GetGeoIndex(strFipsField.Value, out iState, out iCounty);
             if (iState == SoloCons.GeoDic.StateChoices.Count)
             {
-                string[] unKown = new string[SoloCons.GeoDic.StateChoices.Count + 1];
-                SoloCons.GeoDic.StateChoices.CopyTo(unKown);
-                unKown[unKown.Length - 1] = "Unrecognized";
-                return unKown;
+                string[] unknown = new string[SoloCons.GeoDic.StateChoices.Count + 1];
+                SoloCons.GeoDic.StateChoices.CopyTo(unknown);
+                unknown[unknown.Length - 1] = "Unrecognized";
+                return unknown;
             }
             return SoloCons.GeoDic.StateChoices.ToArray();
         }
@@ -194,17 +194,17 @@ namespace BL.Solo.Constraints
         /// field set by another validator does not set the others again. Without this, editing
         /// State, County or FIPS would bounce between the three fields.
         /// </summary>
-        private static bool IsSelfTriggered(CPDL.IListField stateFiled)
+        private static bool IsSelfTriggered(CPDL.IListField stateField)
         {
             bool cfg = true;
-            if (stateFiled.Tag != null)
+            if (stateField.Tag != null)
             {
-                int b = (int)stateFiled.Tag;
+                int b = (int)stateField.Tag;
                 if (b > 0)
                 {
                     cfg = false;
                     b--;
-                    stateFiled.Tag = b;
+                    stateField.Tag = b;
                 }
             }
             return cfg;
@@ -326,7 +326,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloApplicableUPImage(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             // Applies only when custom voice is on and there is text or stored audio data.
@@ -349,7 +349,7 @@ namespace BL.Solo.Constraints
         {
             if (self.IsSelfValidating && !self.Document.IsInCopyMode)
             {
-                int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                 string name = (self as CPDL.IStrField).Value.ToUpper();
                 int total = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
                 CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
@@ -393,7 +393,7 @@ namespace BL.Solo.Constraints
                 }
                 if (!string.IsNullOrEmpty(strValue))
                 {
-                    int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                    int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                     int total = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
                     // Only channels within the current count are renamed.
                     if (chIndex < total)
@@ -487,7 +487,7 @@ namespace BL.Solo.Constraints
                 }
                 else
                 {
-                    int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                    int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                     string defName = string.Format(SoloCons.CHNAMEFORMAT, chIndex + 1);
                     CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
                     int total = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
@@ -535,7 +535,7 @@ namespace BL.Solo.Constraints
                 return false;
             }
 
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             return !cvEn.Value;
@@ -547,7 +547,7 @@ namespace BL.Solo.Constraints
             {
                 return false;
             }
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             return cvEn.Value;
@@ -611,7 +611,7 @@ namespace BL.Solo.Constraints
 
         public static string SoloReplaceFieldChName(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             CPDL.IBoolField wrxEn = chSet[chIndex, "wrxEn"] as CPDL.IBoolField;
             if(wrxEn.Visible && wrxEn.Value)
@@ -623,7 +623,7 @@ namespace BL.Solo.Constraints
 
         public static string SoloReplaceFieldFreq(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             CPDL.IBoolField wrxEn = chSet[chIndex, "wrxEn"] as CPDL.IBoolField;
             if (wrxEn.Visible && wrxEn.Value)
@@ -884,7 +884,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloApplicableWrxEn(CPDL.INode self)
         {
-            int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             return (chSet[iChIndex, "wrxEn"] as CPDL.IBoolField).Value;
         }
@@ -941,7 +941,7 @@ namespace BL.Solo.Constraints
                     {
                         // Current Channel Is Valid with WRX
                         CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
-                        int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx                                         
+                        int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index                                         
                         
                         string chName = (self.Parent.GetChild("name") as CPDL.IStrField).Value;
 
@@ -1034,7 +1034,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloApplicableDisableCh(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             return !(chSet[chIndex, "disableChannel"] as CPDL.IBoolField).Value;
         }
@@ -1088,18 +1088,18 @@ namespace BL.Solo.Constraints
                 (self.GetField("/root/DY/DynamicSetting/numberOfFrequency") as CPDL.IRangeField).Value
                 );
             CPDL.IListField listSelf = self as CPDL.IListField;
-            string[] curCHoices = listSelf.AllChoices;
+            string[] curChoices = listSelf.AllChoices;
             // Repeater mode is offered only when the model supports it and there are at least two
             // frequencies, since rx and tx must differ.
             if (!((CPDL.IBoolField)self.GetField("/root/ER/ErgoModel/repeaterEnabled")).Value || iNum <= 1)
             {
-                List<string> ret = new List<string>(curCHoices);
+                List<string> ret = new List<string>(curChoices);
                 ret.Remove("TRepeater");
                 return ret.ToArray();
             }
             else
             {
-                return curCHoices;
+                return curChoices;
             }
         }
 
@@ -1203,7 +1203,7 @@ namespace BL.Solo.Constraints
             {
                 if ((self as CPDL.IListField).StrValue == "TRepeater")
                 {
-                    int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                    int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                     CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
                     int iRxFreq = (chSet[iChIndex, "rxFreq"] as CPDL.IListField).AbsIndex;
                     int iTxFreq = (chSet[iChIndex, "txFreq"] as CPDL.IListField).AbsIndex;
@@ -1228,7 +1228,7 @@ namespace BL.Solo.Constraints
                 }
                 else
                 {
-                    int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                    int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                     CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
                     (chSet[iChIndex, "talkaroundScan"] as CPDL.IBoolField).Value = false;
                 }
@@ -1247,7 +1247,7 @@ namespace BL.Solo.Constraints
             {
                 int iIndex = System.Convert.ToInt32((self as CPDL.IListField).AbsIndex);
                 CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
-                int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                 int powerLevelIndex = (freqSet[iIndex, "powerLevel"] as CPDL.IListField).AbsIndex;
                 // 0=HIGH
                 int bwIndex = (freqSet[iIndex, "bandwidth"] as CPDL.IListField).AbsIndex;
@@ -1317,7 +1317,7 @@ namespace BL.Solo.Constraints
             {
                 int iIndex = System.Convert.ToInt32((self as CPDL.IListField).AbsIndex);
                 CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
-                int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                 CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
 
                 if ((chSet[iChIndex, "repeaterRxOnly"] as CPDL.IListField).StrValue
@@ -1379,7 +1379,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloApplicableTxGroup(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;           
             if ((chSet[chIndex, "repeaterRxOnly"] as CPDL.IListField).StrValue
                 != "TRepeater")
@@ -1557,7 +1557,7 @@ namespace BL.Solo.Constraints
 
         private static void SoloUpdateScanList(CPDL.INode self, char ch)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             int num = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/scanListNum")).Value);
             CPDL.IRecSet scanListSet = self.GetSet("/root/DY/DynamicSetting/ScanLists/ScanList") as CPDL.IRecSet;
             bool cfg = ((CPDL.IBoolField)self).Value;
@@ -1643,7 +1643,7 @@ namespace BL.Solo.Constraints
                     if (cfgIndex != 0)
                     {
                         CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
-                        int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+                        int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                         
                         // Only channels with weather receive enabled appear in the alert list, so
                         // other channels cannot shift the selection.
@@ -1744,7 +1744,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloEditableRxPwr(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             int freqIndex = (chSet[chIndex, "rxFreq"] as CPDL.IListField).AbsIndex;
             CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
@@ -1759,7 +1759,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloEditableTxPwr(CPDL.INode self)
         {
-            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Inedx
+            int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
             int freqIndex = (chSet[chIndex, "txFreq"] as CPDL.IListField).AbsIndex;
             CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
