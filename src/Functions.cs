@@ -199,12 +199,12 @@ namespace BL.Solo.Constraints
             bool cfg = true;
             if (stateField.Tag != null)
             {
-                int b = (int)stateField.Tag;
-                if (b > 0)
+                int pending = (int)stateField.Tag;
+                if (pending > 0)
                 {
                     cfg = false;
-                    b--;
-                    stateField.Tag = b;
+                    pending--;
+                    stateField.Tag = pending;
                 }
             }
             return cfg;
@@ -336,8 +336,8 @@ namespace BL.Solo.Constraints
                 // Custom voice data is stored per channel under "UP" plus the 4-digit channel
                 // index. For example, channel 7 is stored under "UP0007".
                 self.Document.IOCodePlugData(string.Format("UP{0:D4}", chIndex), ref data, false);
-                CPDL.IStrField file = self.Parent.GetChild("text") as CPDL.IStrField;
-                if (!string.IsNullOrEmpty(file.Value) || data != null)
+                CPDL.IStrField textField = self.Parent.GetChild("text") as CPDL.IStrField;
+                if (!string.IsNullOrEmpty(textField.Value) || data != null)
                 {
                     return true;
                 }
@@ -557,10 +557,9 @@ namespace BL.Solo.Constraints
         {
             if (self.IsSelfValidating)
             {
-                CPDL.IBoolField wrxEn = (self as CPDL.IBoolField);
-                bool wrxSameAlertEn = wrxEn.Value;
+                CPDL.IBoolField wrxAlertEn = self as CPDL.IBoolField;
 
-                if (wrxSameAlertEn == false)
+                if (!wrxAlertEn.Value)
                 {
                     CPDL.IBoolField wrxAlertSameEn = self.GetField("/root/DY/DynamicSetting/wrxSameAlertEn") as CPDL.IBoolField;
                     // The alert channel is reset only when the model has no same-alert field.
@@ -578,7 +577,7 @@ namespace BL.Solo.Constraints
         {
             if (self.IsSelfValidating)
             {
-                CPDL.IBoolField wrxEn = self.GetField("/root/DY/DynamicSetting/wrxAlertEn") as CPDL.IBoolField;
+                CPDL.IBoolField wrxAlertEn = self.GetField("/root/DY/DynamicSetting/wrxAlertEn") as CPDL.IBoolField;
                 CPDL.IBoolField wrxAlertSameEn = self.GetField("/root/DY/DynamicSetting/wrxSameAlertEn") as CPDL.IBoolField;
                 CPDL.IListField wrxAlertMode = self as CPDL.IListField;
                 // Mode 1 sets the alert flag, mode 2 sets the same-alert flag, and anything else
@@ -586,16 +585,16 @@ namespace BL.Solo.Constraints
                 switch (wrxAlertMode.AbsIndex)
                 {
                     case 1:
-                        wrxEn.Value = true;
+                        wrxAlertEn.Value = true;
                         wrxAlertSameEn.Value = false;
                         break;
                     case 2:
-                        wrxEn.Value = false;
+                        wrxAlertEn.Value = false;
                         wrxAlertSameEn.Value = true;
                         break;
                     case 0:
                     default:
-                        wrxEn.Value = false;
+                        wrxAlertEn.Value = false;
                         wrxAlertSameEn.Value = false;
                         CPDL.IListField wrxAlertChan = self.GetField("/root/DY/DynamicSetting/wrxAlertChan") as CPDL.IListField;
                         wrxAlertChan.AbsIndex = 0;
@@ -908,10 +907,10 @@ namespace BL.Solo.Constraints
                 // The alert channel list holds "Off" plus one entry per enabled weather channel.
                 // Stored indexes shift whenever a channel enters or leaves that list.
                 int cfgIndex = wrxAlert.AbsIndex;
-                int Cnt = wrxAlert.Choices.Length;
+                int choiceCount = wrxAlert.Choices.Length;
 
                 //Only Have It Go Back To Default Value When The Count Is 0(2 Choices Off and Self).
-                if(Cnt == 1)
+                if(choiceCount == 1)
                 {
                     CPDL.IBoolField wrxAlertEn = self.GetField("/root/DY/DynamicSetting/wrxAlertEn") as CPDL.IBoolField;
                     wrxAlertEn.Value = false;
@@ -1610,10 +1609,10 @@ namespace BL.Solo.Constraints
                 // Set The Channel TO Be Disable                
                 CPDL.IListField wrxAlert = self.GetField("/root/DY/DynamicSetting/wrxAlertChan") as CPDL.IListField;
                 int cfgIndex = wrxAlert.AbsIndex;
-                int Cnt = wrxAlert.Choices.Length;
+                int choiceCount = wrxAlert.Choices.Length;
 
                 //Only Have It Go Back To Default Value When The Count Is 0(2 Choices Off and Self).
-                if(Cnt == 1)
+                if(choiceCount == 1)
                 {
                     CPDL.IBoolField wrxAlertEn = self.GetField("/root/DY/DynamicSetting/wrxAlertEn") as CPDL.IBoolField;
                     wrxAlertEn.Value = false;
@@ -1784,8 +1783,8 @@ namespace BL.Solo.Constraints
                     CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
                     // Loops up to the channel count's Max, not its current value, so records for
                     // unused channels are reset too.
-                    int iOnChNum = System.Convert.ToInt32((self.GetField("/root/DY/DynamicSetting/numberOfChannels") as CPDL.IRangeField).Max);
-                    for (int m = 0; m < iOnChNum; m++)
+                    int maxCh = System.Convert.ToInt32((self.GetField("/root/DY/DynamicSetting/numberOfChannels") as CPDL.IRangeField).Max);
+                    for (int m = 0; m < maxCh; m++)
                     {
                         if ((chSet[m, "repeaterRxOnly"] as CPDL.IListField).StrValue == "TRepeater")
                         {
@@ -2103,9 +2102,9 @@ namespace BL.Solo.Constraints
 
         public static string[] SoloChoicesScanList(CPDL.INode self)
         {
-            CPDL.IRangeField iChannelTotal = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as CPDL.IRangeField;
-            int iTotal = System.Convert.ToInt32(iChannelTotal.Value);
-            int iMax = System.Convert.ToInt32(iChannelTotal.Max);
+            CPDL.IRangeField countField = self.GetField("/root/DY/DynamicSetting/numberOfChannels") as CPDL.IRangeField;
+            int iTotal = System.Convert.ToInt32(countField.Value);
+            int iMax = System.Convert.ToInt32(countField.Max);
             if (iTotal > iMax)
             {
                 iTotal = iMax;
@@ -2237,14 +2236,14 @@ namespace BL.Solo.Constraints
             if (SoloCons.BtnItem.BTNNAMETABLE.ContainsKey(strBtnValue))
             {
                 string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
-                CPDL.IListField fieldSelf = self.GetField(item[1]) as CPDL.IListField;
-                choices = fieldSelf.Choices;
+                CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
+                choices = settingField.Choices;
 
                 string[] subRanges = null;
-                ICpField cpField = (fieldSelf.Transform as AbsCPT).cpField;
+                ICpField cpField = (settingField.Transform as AbsCPT).cpField;
                 // Choices are localized only when the range table gives a list range for this
                 // field.
-                cpField.RangeTable.GetListRange(out subRanges, cpField.OwnerCodeplug.ModelId, fieldSelf.Cursor);
+                cpField.RangeTable.GetListRange(out subRanges, cpField.OwnerCodeplug.ModelId, settingField.Cursor);
 
                 if (subRanges != null)
                 {
@@ -2252,7 +2251,7 @@ namespace BL.Solo.Constraints
                     string[] tempRanges = new string[choices.Length];
                     for (int i = 0; i < tempRanges.Length; i++)
                     {
-                        tempRanges[i] = resource.GetString(choices[i], fieldSelf.Document.Language);
+                        tempRanges[i] = resource.GetString(choices[i], settingField.Document.Language);
                     }
                     choices = tempRanges;
                 }
@@ -2278,10 +2277,10 @@ namespace BL.Solo.Constraints
                 if (SoloCons.BtnItem.BTNNAMETABLE.ContainsKey(strBtnValue))
                 {
                     string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
-                    CPDL.IListField fieldSelf = self.GetField(item[1]) as CPDL.IListField;
+                    CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
                     // The sub selection is copied to the setting field linked to the chosen button
                     // function.
-                    fieldSelf.AbsIndex = (self as CPDL.IListField).AbsIndex;
+                    settingField.AbsIndex = (self as CPDL.IListField).AbsIndex;
                 }
             }
 
@@ -2308,10 +2307,10 @@ namespace BL.Solo.Constraints
                         {
                             if (item != self.FullName)
                             {
-                                CPDL.IListField fieldSelf = self.GetField(item) as CPDL.IListField;
-                                if (fieldSelf.StrValue == strBtnValue)
+                                CPDL.IListField btnField = self.GetField(item) as CPDL.IListField;
+                                if (btnField.StrValue == strBtnValue)
                                 {
-                                    fieldSelf.SelChoice = "TNoBtn";
+                                    btnField.SelChoice = "TNoBtn";
                                 }
                             }
                         }
@@ -2324,21 +2323,21 @@ namespace BL.Solo.Constraints
                     && !((self.GetField("/root/ER/ErgoModel/radioHasDisplay") as CPDL.IBoolField).Value)
                     && !self.Document.IsInCopyMode)
                 {
-                    bool bCfg = false;
+                    bool hasUpDownBtn = false;
                     foreach (string item in SoloCons.BtnItem.BTNLIST)
                     {
-                        CPDL.IListField fieldSelf = self.GetField(item) as CPDL.IListField;
-                        if (fieldSelf.Visible)
+                        CPDL.IListField btnField = self.GetField(item) as CPDL.IListField;
+                        if (btnField.Visible)
                         {
-                            if (fieldSelf.StrValue == "TUpBtn"
-                            || fieldSelf.StrValue == "TDownBtn")
+                            if (btnField.StrValue == "TUpBtn"
+                            || btnField.StrValue == "TDownBtn")
                             {
-                                bCfg = true;
+                                hasUpDownBtn = true;
                                 break;
                             }
                         }
                     }
-                    if (!bCfg)
+                    if (!hasUpDownBtn)
                     {
                         (self as CPDL.IListField).RestoreLegacyValue();
                         self.Document.Warning = "TErrorUpDownBtn";
@@ -2354,10 +2353,10 @@ namespace BL.Solo.Constraints
                     {
                         if (item != self.FullName)
                         {
-                            CPDL.IListField fieldSelf = self.GetField(item) as CPDL.IListField;
-                            if (fieldSelf.StrValue == strBtnValue)
+                            CPDL.IListField btnField = self.GetField(item) as CPDL.IListField;
+                            if (btnField.StrValue == strBtnValue)
                             {
-                                if (fieldSelf.Visible)
+                                if (btnField.Visible)
                                 {
                                     (self as CPDL.IListField).RestoreLegacyValue();
                                     self.Document.Warning = "TDuplicatedBtn";
@@ -2365,7 +2364,7 @@ namespace BL.Solo.Constraints
                                 }
                                 else
                                 {
-                                    fieldSelf.SelChoice = "TNoBtn";
+                                    btnField.SelChoice = "TNoBtn";
                                 }
                             }
                         }
@@ -2382,8 +2381,8 @@ namespace BL.Solo.Constraints
                 {
                     string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
                     subTitle.Value = item[0];
-                    CPDL.IListField fieldSelf = self.GetField(item[1]) as CPDL.IListField;
-                    subSelect.AbsIndex = fieldSelf.AbsIndex;
+                    CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
+                    subSelect.AbsIndex = settingField.AbsIndex;
                 }
                 else
                 {
