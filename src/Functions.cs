@@ -97,8 +97,7 @@ namespace BL.Solo.Constraints
                 CPDL.IListField countyField = self.Parent.GetChild("County") as CPDL.IListField;
                 CPDL.IListField stateField = self.Parent.GetChild("State") as CPDL.IListField;
                 CPDL.IStrField fipsField = self.Parent.GetChild("FIPS") as CPDL.IStrField;
-                bool cfg = IsSelfTriggered(stateField);
-                if (cfg)
+                if (IsSelfTriggered(stateField))
                 {
                     int dv = 0;
                     // A new state resets County to index 0 and FIPS to that state's code for
@@ -135,8 +134,7 @@ namespace BL.Solo.Constraints
                 CPDL.IListField countyField = self.Parent.GetChild("County") as CPDL.IListField;
                 CPDL.IListField stateField = self.Parent.GetChild("State") as CPDL.IListField;
                 CPDL.IStrField fipsField = self.Parent.GetChild("FIPS") as CPDL.IStrField;
-                bool cfg = IsSelfTriggered(stateField);
-                if (cfg)
+                if (IsSelfTriggered(stateField))
                 {
                     int dv = 0;
                     // FIPS is counted only when it really changes, since only then does an echo
@@ -160,8 +158,7 @@ namespace BL.Solo.Constraints
                 CPDL.IListField countyField = self.Parent.GetChild("County") as CPDL.IListField;
                 CPDL.IListField stateField = self.Parent.GetChild("State") as CPDL.IListField;
                 CPDL.IStrField fipsField = self as CPDL.IStrField;
-                bool cfg = IsSelfTriggered(stateField);
-                if (cfg)
+                if (IsSelfTriggered(stateField))
                 {
                     string strFips = fipsField.Value;
                     int iState;
@@ -327,7 +324,7 @@ namespace BL.Solo.Constraints
         public static bool SoloApplicableUPImage(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             // Applies only when custom voice is on and there is text or stored audio data.
             if (cvEn.Value && cvEn.Applicable)
@@ -352,7 +349,7 @@ namespace BL.Solo.Constraints
                 int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                 string name = (self as CPDL.IStrField).Value.ToUpper();
                 int total = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
-                CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
 
                 List<string> chNames = new List<string>();
                 for (int i = 0; i < total; i++)
@@ -398,7 +395,7 @@ namespace BL.Solo.Constraints
                     // Only channels within the current count are renamed.
                     if (chIndex < total)
                     {
-                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
 
                         UtilityFunctions.ReplaceStrByRegex(ref strValue,
                             (chSet[chIndex, "name"] as CPDL.IStrField).RegExp,
@@ -489,7 +486,7 @@ namespace BL.Solo.Constraints
                 {
                     int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                     string defName = string.Format(SoloCons.CHNAMEFORMAT, chIndex + 1);
-                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                     int total = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
 
                     List<string> chNames = new List<string>();
@@ -518,7 +515,7 @@ namespace BL.Solo.Constraints
                 }
 
                 #region Add a backlash for recordset
-                CPDL.IRecSet recSet = self.GetSet("/root/CH/CustomVoioceText/VoiceText") as CPDL.IRecSet;
+                CPDL.IRecSet recSet = self.GetSet("/root/CH/CustomVoioceText/VoiceText");
                 CPDL.IBoolField audioEnable = recSet[((CPDL.IField)self).Cursor[0], "audioEnable"] as CPDL.IBoolField;
                 // The audio flag on the custom voice text record mirrors this setting for the same
                 // channel.
@@ -536,7 +533,7 @@ namespace BL.Solo.Constraints
             }
 
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             return !cvEn.Value;
         }
@@ -548,7 +545,7 @@ namespace BL.Solo.Constraints
                 return false;
             }
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             CPDL.IBoolField cvEn = chSet[chIndex, "userDefVp"] as CPDL.IBoolField;
             return cvEn.Value;
         }
@@ -611,7 +608,7 @@ namespace BL.Solo.Constraints
         public static string SoloReplaceFieldChName(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             CPDL.IBoolField wrxEn = chSet[chIndex, "wrxEn"] as CPDL.IBoolField;
             if(wrxEn.Visible && wrxEn.Value)
             {
@@ -623,7 +620,7 @@ namespace BL.Solo.Constraints
         public static string SoloReplaceFieldFreq(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             CPDL.IBoolField wrxEn = chSet[chIndex, "wrxEn"] as CPDL.IBoolField;
             if (wrxEn.Visible && wrxEn.Value)
             {
@@ -747,7 +744,7 @@ namespace BL.Solo.Constraints
                 count = max;
             }
 
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             for (int i = 0; i < count; i++)
             {
                 // Alerts apply only if some enabled channel receives weather.
@@ -767,8 +764,7 @@ namespace BL.Solo.Constraints
 
         public static bool SoloApplicableWrxEomEn(CPDL.INode self)
         {
-            bool cfg = SoloApplicableWrxAlert(self);
-            if (cfg)
+            if (SoloApplicableWrxAlert(self))
             {
                 CPDL.IBoolField wrxAlertSameEn = self.GetField("/root/DY/DynamicSetting/wrxSameAlertEn") as CPDL.IBoolField;
                 return wrxAlertSameEn.Value;
@@ -816,7 +812,7 @@ namespace BL.Solo.Constraints
                 count = max;
             }
 
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
 
             List<string> choiceList = new List<string>();
             // Choice 0 is always "Off", so channel entries start at index 1. The validators above
@@ -884,7 +880,7 @@ namespace BL.Solo.Constraints
         public static bool SoloApplicableWrxEn(CPDL.INode self)
         {
             int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             return (chSet[iChIndex, "wrxEn"] as CPDL.IBoolField).Value;
         }
 
@@ -939,7 +935,7 @@ namespace BL.Solo.Constraints
                     if(cfgIndex != 0)
                     {
                         // Current Channel Is Valid with WRX
-                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                         int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index                                         
                         
                         string chName = (self.Parent.GetChild("name") as CPDL.IStrField).Value;
@@ -1034,14 +1030,14 @@ namespace BL.Solo.Constraints
         public static bool SoloApplicableDisableCh(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             return !(chSet[chIndex, "disableChannel"] as CPDL.IBoolField).Value;
         }
 
         public static bool SoloEditableDisableCh(CPDL.INode self)
         {
             int count = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/numberOfChannels")).Value);
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             int iOnChNum = 0;
             for (int i = 0; i < count; i++)
             {
@@ -1148,7 +1144,7 @@ namespace BL.Solo.Constraints
 
             int iMaxWrxChannels = System.Convert.ToInt32(
                 (self.GetField("/root/ER/ErgoModel/wrxMaxChannels") as CPDL.IRangeField).Value);
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/wrxFreq") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/wrxFreq");
             for (int i = 0; i < iMaxWrxChannels; i++)
             {
                 string strFreq = (freqSet[i, "freq"] as CPDL.IRangeField).Value.ToString();
@@ -1170,7 +1166,7 @@ namespace BL.Solo.Constraints
             string strDot = resource.GetString("TDot", self.Document.Language);
             List<string> ret = new List<string>();
 
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
 
             CPDL.IRangeField rangeField = self.GetField("/root/DY/DynamicSetting/numberOfFrequency") as CPDL.IRangeField;
             int iMaxFreqNum = System.Convert.ToInt32(rangeField.Value);
@@ -1203,7 +1199,7 @@ namespace BL.Solo.Constraints
                 if ((self as CPDL.IListField).StrValue == "TRepeater")
                 {
                     int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                     int iRxFreq = (chSet[iChIndex, "rxFreq"] as CPDL.IListField).AbsIndex;
                     int iTxFreq = (chSet[iChIndex, "txFreq"] as CPDL.IListField).AbsIndex;
                     // A repeater needs different rx and tx frequencies. If they match, tx moves to
@@ -1228,7 +1224,7 @@ namespace BL.Solo.Constraints
                 else
                 {
                     int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                     (chSet[iChIndex, "talkaroundScan"] as CPDL.IBoolField).Value = false;
                 }
             }
@@ -1244,15 +1240,15 @@ namespace BL.Solo.Constraints
         {
             if (self.IsSelfValidating && !self.Document.IsInCopyMode)
             {
-                int iIndex = System.Convert.ToInt32((self as CPDL.IListField).AbsIndex);
-                CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+                int iIndex = (self as CPDL.IListField).AbsIndex;
+                CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
                 int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                 int powerLevelIndex = (freqSet[iIndex, "powerLevel"] as CPDL.IListField).AbsIndex;
                 // 0=HIGH
                 int bwIndex = (freqSet[iIndex, "bandwidth"] as CPDL.IListField).AbsIndex;
                 // 0=NARROW (12.5kHz), 2=WIDE
 
-                CPDL.IRecSet chDySet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
+                CPDL.IRecSet chDySet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel");
                 CPDL.IListField tPowerField = chDySet[iChIndex, "talkaroundPower"] as CPDL.IListField;
                 // Power index 0 or 2 maps to the channel's first power choice, and any other index
                 // to the second.
@@ -1314,10 +1310,10 @@ namespace BL.Solo.Constraints
         {
             if (self.IsSelfValidating)
             {
-                int iIndex = System.Convert.ToInt32((self as CPDL.IListField).AbsIndex);
-                CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+                int iIndex = (self as CPDL.IListField).AbsIndex;
+                CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
                 int iChIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-                CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
+                CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel");
 
                 if ((chSet[iChIndex, "repeaterRxOnly"] as CPDL.IListField).StrValue
                     == "TRepeater")
@@ -1379,7 +1375,7 @@ namespace BL.Solo.Constraints
         public static bool SoloApplicableTxGroup(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;           
+            CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel");           
             if ((chSet[chIndex, "repeaterRxOnly"] as CPDL.IListField).StrValue
                 != "TRepeater")
             {
@@ -1558,7 +1554,7 @@ namespace BL.Solo.Constraints
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
             int num = System.Convert.ToInt32(((CPDL.IRangeField)self.GetField("/root/DY/DynamicSetting/scanListNum")).Value);
-            CPDL.IRecSet scanListSet = self.GetSet("/root/DY/DynamicSetting/ScanLists/ScanList") as CPDL.IRecSet;
+            CPDL.IRecSet scanListSet = self.GetSet("/root/DY/DynamicSetting/ScanLists/ScanList");
             bool cfg = ((CPDL.IBoolField)self).Value;
 
             // Updates this channel's slot in every configured scan list.
@@ -1641,7 +1637,7 @@ namespace BL.Solo.Constraints
                     // Current Channel Is Valid with WRX
                     if (cfgIndex != 0)
                     {
-                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                        CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                         int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
                         
                         // Only channels with weather receive enabled appear in the alert list, so
@@ -1719,7 +1715,7 @@ namespace BL.Solo.Constraints
         public static bool SoloEditableRxBW(CPDL.INode self)
         {
             int freqIndex = (self.Parent.GetChild("rxFreq") as CPDL.IListField).AbsIndex;
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
             int bandwidthIndex = (freqSet[freqIndex, "bandwidth"] as CPDL.IListField).AbsIndex;
             // Bandwidth indexes 0 and 1 fix the channel bandwidth, so it cannot be edited.
             if (bandwidthIndex == 0 || bandwidthIndex == 1)
@@ -1732,7 +1728,7 @@ namespace BL.Solo.Constraints
         public static bool SoloEditableTxBW(CPDL.INode self)
         {
             int freqIndex = (self.Parent.GetChild("txFreq") as CPDL.IListField).AbsIndex;
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
             int bandwidthIndex = (freqSet[freqIndex, "bandwidth"] as CPDL.IListField).AbsIndex;
             if (bandwidthIndex == 0 || bandwidthIndex == 1)
             {
@@ -1744,9 +1740,9 @@ namespace BL.Solo.Constraints
         public static bool SoloEditableRxPwr(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             int freqIndex = (chSet[chIndex, "rxFreq"] as CPDL.IListField).AbsIndex;
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
             int powerLevelIndex = (freqSet[freqIndex, "powerLevel"] as CPDL.IListField).AbsIndex;
             // A fixed high or low frequency power locks the channel power field.
             if (powerLevelIndex == 0 || powerLevelIndex == 1) // 0=HIGH, 1=LOW
@@ -1759,9 +1755,9 @@ namespace BL.Solo.Constraints
         public static bool SoloEditableTxPwr(CPDL.INode self)
         {
             int chIndex = (self as CPDL.IField).Cursor[0]; // Channel Index
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
             int freqIndex = (chSet[chIndex, "txFreq"] as CPDL.IListField).AbsIndex;
-            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency") as CPDL.IRecSet;
+            CPDL.IRecSet freqSet = self.GetSet("/root/FR/Frequencies/Frequency");
             int powerLevelIndex = (freqSet[freqIndex, "powerLevel"] as CPDL.IListField).AbsIndex; // 0=HIGH
             if (powerLevelIndex == 0 || powerLevelIndex == 1) // 0=HIGH, 1=LOW
             {
@@ -1780,7 +1776,7 @@ namespace BL.Solo.Constraints
                 // must differ. Every channel in the record set is reset to choice 0.
                 if (num == 1)
                 {
-                    CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel");
                     // Loops up to the channel count's Max, not its current value, so records for
                     // unused channels are reset too.
                     int maxCh = System.Convert.ToInt32((self.GetField("/root/DY/DynamicSetting/numberOfChannels") as CPDL.IRangeField).Max);
@@ -1924,8 +1920,8 @@ namespace BL.Solo.Constraints
                 {
                     int freqIndex = (self as CPDL.IField).Cursor[0];
                     int maxCh = System.Convert.ToInt32((self.GetField("/root/ER/ErgoModel/maxChannels") as CPDL.IRangeField).Value);
-                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
-                    CPDL.IRecSet chDySet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
+                    CPDL.IRecSet chDySet = self.GetSet("/root/DY/DynamicSetting/Channels/Channel");
                     // Every channel that uses this frequency for rx takes its talkaround power
                     // from it, and every channel that uses it for tx takes its repeater power.
                     for (int i = 0; i < maxCh; i++)
@@ -2001,7 +1997,7 @@ namespace BL.Solo.Constraints
                 {
                     int freqIndex = (self as CPDL.IField).Cursor[0];
                     int maxCh = System.Convert.ToInt32((self.GetField("/root/ER/ErgoModel/maxChannels") as CPDL.IRangeField).Value);
-                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+                    CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
                     for (int i = 0; i < maxCh; i++)
                     {
                         int rxIndex = (chSet[i, "rxFreq"] as CPDL.IListField).Index;
@@ -2110,7 +2106,7 @@ namespace BL.Solo.Constraints
                 iTotal = iMax;
             }
 
-            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel") as CPDL.IRecSet;
+            CPDL.IRecSet chSet = self.GetSet("/root/CH/Channels/Channel");
 
             List<string> ret = new List<string>();
             
@@ -2235,7 +2231,7 @@ namespace BL.Solo.Constraints
 
             if (SoloCons.BtnItem.BTNNAMETABLE.ContainsKey(strBtnValue))
             {
-                string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
+                string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue];
                 CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
                 choices = settingField.Choices;
 
@@ -2276,7 +2272,7 @@ namespace BL.Solo.Constraints
 
                 if (SoloCons.BtnItem.BTNNAMETABLE.ContainsKey(strBtnValue))
                 {
-                    string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
+                    string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue];
                     CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
                     // The sub selection is copied to the setting field linked to the chosen button
                     // function.
@@ -2379,7 +2375,7 @@ namespace BL.Solo.Constraints
                 // above.
                 if (SoloCons.BtnItem.BTNNAMETABLE.ContainsKey(strBtnValue))
                 {
-                    string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue] as string[];
+                    string[] item = SoloCons.BtnItem.BTNNAMETABLE[strBtnValue];
                     subTitle.Value = item[0];
                     CPDL.IListField settingField = self.GetField(item[1]) as CPDL.IListField;
                     subSelect.AbsIndex = settingField.AbsIndex;
