@@ -11,7 +11,7 @@ using CPDL = Motorola.CommonTool.DL.Interface;
 namespace BL.Solo.Tests
 {
     /// <summary>
-    /// The rules, branches and error paths that the jobs rest on.
+    /// The rules, branches and error paths that the editing tests rest on.
     /// </summary>
     public class RuleTests
     {

@@ -6,12 +6,12 @@ using CPDL = Motorola.CommonTool.DL.Interface;
 namespace BL.Solo.Tests
 {
     /// <summary>
-    /// One test a job of shared/JOBS.md, driven as a user edits a codeplug.
+    /// One test for each thing the editor does with a codeplug, driven as a user edits it.
     /// </summary>
-    public class JobTests
+    public class EditingTests
     {
         [Fact]
-        public void Job01_LocationFieldsFollowEachOther()
+        public void LocationFieldsFollowEachOther()
         {
             Document d = Open();
             CPDL.IListField state = d.List(LOC + "State");
@@ -56,7 +56,7 @@ namespace BL.Solo.Tests
         [InlineData(DS + "Channels/Channel[0]/repeaterRxOnly", "repeaterEnabled")]
         [InlineData(DS + "Channels/Channel[0]/repeaterPower", "txPowerEnabled")]
         [InlineData("/root/CH/Channels/Channel[0]/talkaroundScan", "talkaroundScanEnable")]
-        public void Job02_ModelFlagsShowAndHideSettings(string path, string flag)
+        public void ModelFlagsShowAndHideSettings(string path, string flag)
         {
             Document d = Open();
             Assert.True(d.Field(path).Visible);
@@ -72,7 +72,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job03_ApplicableSettingsAndUpperCaseText()
+        public void ApplicableSettingsAndUpperCaseText()
         {
             Document d = Open();
             CPDL.IListField language = d.List(DS + "language");
@@ -92,7 +92,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job04_OptionListsFollowModelAndCodeplug()
+        public void OptionListsFollowModelAndCodeplug()
         {
             Document na = Open("SNA1");
             Document mur = Open("SNA2");
@@ -115,7 +115,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job05_PlCodeList()
+        public void PlCodeList()
         {
             string[] codes = Open().List(Ch(0) + "plCode").Choices;
             Assert.Equal(218, codes.Length);
@@ -128,7 +128,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job06_ChannelNamesAndCustomVoice()
+        public void ChannelNamesAndCustomVoice()
         {
             Document d = Open();
             CPDL.IStrField name = d.Str(Ch(1) + "name");
@@ -154,7 +154,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job07_ChannelAndFrequencyCounts()
+        public void ChannelAndFrequencyCounts()
         {
             Document d = Open();
             CPDL.IRangeField channels = d.Range(DS + "numberOfChannels");
@@ -180,7 +180,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job08_WeatherChannelsAndAlerts()
+        public void WeatherChannelsAndAlerts()
         {
             Document d = Open();
             Assert.False(Open("SPC1").Bool(Ch(1) + "wrxEn").Visible);
@@ -215,7 +215,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job09_RepeaterRxTxPair()
+        public void RepeaterRxTxPair()
         {
             Document d = Open();
             CPDL.IListField mode = d.List(DyCh(0) + "repeaterRxOnly");
@@ -241,7 +241,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job10_FrequencyTable()
+        public void FrequencyTable()
         {
             Document d = Open();
             d.List(Freq(0) + "powerLevel").Pick("TLow");
@@ -270,7 +270,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job11_ProgrammableButtons()
+        public void ProgrammableButtons()
         {
             Document d = Open();
             CPDL.IListField button = d.List(DS + "ergoBtn1");
@@ -295,7 +295,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job12_EventCodeFilter()
+        public void EventCodeFilter()
         {
             Document d = Open();
             CPDL.IBoolField filter = d.Bool(EVENTS + "EventCodeFilterEn");
@@ -315,7 +315,7 @@ namespace BL.Solo.Tests
         }
 
         [Fact]
-        public void Job13_CloneIntoAnotherModel()
+        public void CloneIntoAnotherModel()
         {
             Document source = Open("SNA1");
             source.Range(DS + "numberOfChannels").Value = 12;
