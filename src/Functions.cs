@@ -208,7 +208,7 @@ namespace BL.Solo.Constraints
         }
 
         /// <summary>
-        /// SoloVisibleVoiceProm
+        /// SoloVisibleVP
         /// </summary>
         /// <param name="self"></param>
         /// <returns></returns>
@@ -422,7 +422,7 @@ namespace BL.Solo.Constraints
         }
 
         /// <summary>
-        /// SoloCopyCVToPlugData
+        /// SoloCopyCVTxt
         /// </summary>
         /// <param name="self"></param>
         /// <returns></returns>
@@ -1188,7 +1188,7 @@ namespace BL.Solo.Constraints
         }
 
         /// <summary>
-        /// SoloValidRepeaterRxOnlyRepeater
+        /// SoloValidRepeaterRxOnly
         /// </summary>
         /// <param name="self"></param>
         /// <returns></returns>
